@@ -1,0 +1,9 @@
+namespace ProgDvbEngine.Dialogs
+{
+    public class Base
+    {
+        public EDialogID m_ID;
+        public int m_StructSize;
+        public EResult m_Result;
+    }
+}
