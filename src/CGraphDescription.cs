@@ -10,6 +10,9 @@ namespace ProgDvbEngine
         public CGraphDescription[] m_List;
         public int m_MaxGraphsCount;
     }
+    public class CGraphDescription
+    {
+    }
     /// <summary>
     /// Pairs a display name with an opaque native pointer; the managed side does not own that
     /// pointer.

@@ -6,4 +6,10 @@ namespace ProgDvbEngine.Dialogs
         public int m_StructSize;
         public EResult m_Result;
     }
+    public enum EDialogID
+    {
+    }
+    public enum EResult
+    {
+    }
 }
