@@ -124,6 +124,17 @@ namespace ProgDvbEngine
         public delegate bool CRequstLcdInfo(CGraph graph, LcdSomeFields lcd);
         public static CRequstLcdInfo OnRequstLcdInfo;
 
+/// <summary>
+/// Keeps the caller's main window and sync controller, then starts the engine; returns whether it
+/// started.
+/// </summary>
+[return: MarshalAs(UnmanagedType.U1)]
+public static unsafe bool Initialization(IntPtr mainWindow, BaseTypes.ISyncController syncControl)
+{
+  m_MainWindow = mainWindow;
+  m_pSyncControl = syncControl;
+  return Module1.Engine_Initialization((ProgDvb.HWND__*)mainWindow.ToPointer());
+}
 [return: MarshalAs(UnmanagedType.U1)]
 public static unsafe bool Finalization()
 {
