@@ -117,6 +117,19 @@ namespace ProgDvbEngine
 
         }
 
+        /// <summary>
+        /// The engine reports a graph's sub-channels as a flat, level-ordered list; the caller gets
+        /// them as a tree through Engine.OnUpdateSubChannelsUrls.
+        /// </summary>
+        internal static void FromEngine(int graph, List<SubChannelUrl> list)
+        {
+            var res = new SubChannelsUrlCollection();
+            res.m_SubChannels = list;
+            MakeTree(res.m_SubChannels);
+            if (Engine.OnUpdateSubChannelsUrls != null)
+                Engine.OnUpdateSubChannelsUrls(new CGraph(graph), res);
+        }
+
         public SubChannelsUrlCollection()
         {
             m_Current = null;

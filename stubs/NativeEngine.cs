@@ -237,6 +237,8 @@ public static unsafe class Module1
     {
         if (m_pChannel == null)
             return false;
+        if (subStream < 0)
+            SubChannelsUrlCollection.FromEngine(m_GraphID, new List<SubChannelUrl>(m_SubChannels));
         return true;
     }
     public static bool Device_CI_OpenMenu(int slot)
