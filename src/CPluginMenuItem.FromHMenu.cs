@@ -25,16 +25,16 @@ namespace ProgDvbEngine
                 item.m_ID = (int)Module1.GetMenuItemID(hmenu, i);
                 uint state = Module1.GetMenuState(hmenu, (uint)i, MF_BYPOSITION);
                 ProgDvb.HMENU__* sub = Module1.GetSubMenu(hmenu, i);
-                // a popup item's item count stands in the high byte
                 if (sub != null)
-                    state &= 0xFF;
+                {
+                    state &= 0xFF; // a popup item's item count stands in the high byte
+                    item.FromHMenu(sub);
+                }
                 item.m_bChecked = (state & MF_CHECKED) != 0;
                 item.m_bDefault = (state & MF_DEFAULT) != 0;
                 item.m_bSeparator = (state & MF_SEPARATOR) != 0;
                 item.m_bDisabled = (state & MF_DISABLED) != 0;
                 item.m_bGrayed = (state & MF_GRAYED) != 0;
-                if (sub != null)
-                    item.FromHMenu(sub);
                 m_SubItems[i] = item;
             }
         }

@@ -284,6 +284,10 @@ public static unsafe class Module1
     #endregion
 
     #region Win32 menus
+    private static CMenuItem MenuItem(HMENU__* menu, int pos)
+    {
+        return m_Menus[(IntPtr)menu][pos];
+    }
     public static HMENU__* CreatePopupMenu()
     {
         var h = (HMENU__*)++m_LastHandle;
@@ -301,12 +305,12 @@ public static unsafe class Module1
     }
     public static uint GetMenuItemID(HMENU__* menu, int pos)
     {
-        CMenuItem item = m_Menus[(IntPtr)menu][pos];
+        CMenuItem item = MenuItem(menu, pos);
         return (item.m_Flags & MF_POPUP) != 0 ? uint.MaxValue : (uint)item.m_ID;
     }
     public static HMENU__* GetSubMenu(HMENU__* menu, int pos)
     {
-        CMenuItem item = m_Menus[(IntPtr)menu][pos];
+        CMenuItem item = MenuItem(menu, pos);
         return (item.m_Flags & MF_POPUP) != 0 ? (HMENU__*)item.m_ID : null;
     }
     /// <summary>
@@ -315,14 +319,14 @@ public static unsafe class Module1
     /// </summary>
     public static uint GetMenuState(HMENU__* menu, uint pos, uint flags)
     {
-        CMenuItem item = m_Menus[(IntPtr)menu][(int)pos];
+        CMenuItem item = MenuItem(menu, (int)pos);
         if ((item.m_Flags & MF_POPUP) == 0)
             return item.m_Flags;
         return (uint)m_Menus[(IntPtr)item.m_ID].Count << 8 | (item.m_Flags & 0xFF);
     }
     public static int GetMenuStringW(HMENU__* menu, uint pos, char* buf, int max, uint flags)
     {
-        string text = m_Menus[(IntPtr)menu][(int)pos].m_Text;
+        string text = MenuItem(menu, (int)pos).m_Text;
         int len = Math.Min(text.Length, max - 1);
         for (int i = 0; i < len; i++)
             buf[i] = text[i];
