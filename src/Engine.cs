@@ -18,7 +18,7 @@ namespace ProgDvbEngine
         internal static BaseTypes.ISyncController m_pSyncControl;
         #region События
 
-            public delegate void COnChannelInformationFromStream(ChannelTextInfo p0);
+            public delegate void COnChannelInformationFromStream(ChannelTextInfo info);
             public static COnChannelInformationFromStream OnChannelInformationFromStream;
 
             public delegate void CRecordStatusUpdate(CGraph graph, CRecord.CRecordProcessID id, int scheduler_action, [MarshalAs(UnmanagedType.U1)] bool started);
@@ -27,14 +27,14 @@ namespace ProgDvbEngine
             public delegate void CRequestDownloadClipInPlaceOfRecord(CGraph graph, [MarshalAs(UnmanagedType.U1)] bool closeGraph);
             public static CRequestDownloadClipInPlaceOfRecord OnRequestDownloadClipInPlaceOfRecord;
 
-            public delegate void CReceiveChannelList(System.Collections.Generic.List<Channel> p0);
+            public delegate void CReceiveChannelList(System.Collections.Generic.List<Channel> channels);
             public static CReceiveChannelList OnReceiveChannelList;
             public static CReceiveChannelList OnPatReceiveScannedChannels;
 
             public delegate void CScannerEvent([MarshalAs(UnmanagedType.U1)] bool is_lock);
             public static CScannerEvent OnScannerEvent;
 
-            public delegate System.Collections.ArrayList CGetChannelList(ChannelsTreeFormat.ESubListType _p0, Channel chForTransponder);
+            public delegate System.Collections.ArrayList CGetChannelList(ChannelsTreeFormat.ESubListType listType, Channel chForTransponder);
             public static CGetChannelList OnGetChannelList;
 
             public delegate int CExecActionListItem(string s);
@@ -58,10 +58,10 @@ namespace ProgDvbEngine
             public static COnPlayTimePmtParserChannelUpdate OnPlayTimePmtParserChannelUpdate;
             public delegate void CPatParserSidListReceive(DeviceID graph, Channel base_channel, System.Collections.Generic.Dictionary<int, int> list);
             public static CPatParserSidListReceive OnPatParserSidListReceive;
-            public delegate void CUpdateTunerState(DeviceID p0, CSignalInfo p1);
+            public delegate void CUpdateTunerState(DeviceID device, CSignalInfo signal);
             public static CUpdateTunerState OnUpdateTunerState;
 
-            public delegate void CUpdateSubChannelsUrls(CGraph gr, SubChannelsUrlCollection _p1);
+            public delegate void CUpdateSubChannelsUrls(CGraph gr, SubChannelsUrlCollection urls);
             public static CUpdateSubChannelsUrls OnUpdateSubChannelsUrls;
 
             public delegate void CSimpleEvent();
