@@ -113,7 +113,7 @@ namespace ProgDvbEngine
             var c = Module1.Engine_GetCurrentChannel(0);
             if (c == null)
                 return null;
-            return BaseTypes2Engine.Channel_FromEngine((ProgDvb.ChListFormat.TChannelInfoStruct*)c);
+            return BaseTypes2Engine.Channel_FromEngine(c);
         }
         public delegate void CMosaicImageReceive(Mosaic.EResult result,  BaseTypes.ChannelID ch, Bitmap image);
         public static CMosaicImageReceive OnMosaicImageReceive;
@@ -183,8 +183,7 @@ public static unsafe bool TrackPopupMenu(IntPtr wnd, int x, int y)
                 {
                     for (int i = 0; i < Application.OpenForms.Count; i++)
                     {
-                        IntPtr j = Application.OpenForms[i].Handle;
-                        if (j.ToPointer() == h)
+                        if (Application.OpenForms[i].Handle.ToPointer() == h)
                             return false;
                     }
                 }

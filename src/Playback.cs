@@ -46,7 +46,7 @@ namespace ProgDvbEngine
                 return null;
             // The engine pointer is converted to a managed Channel here; the pointer itself is not
             // kept.
-            return BaseTypes2Engine.Channel_FromEngine((ProgDvb.ChListFormat.TChannelInfoStruct*)c);
+            return BaseTypes2Engine.Channel_FromEngine(c);
         }
     }
 }
