@@ -1,5 +1,5 @@
 // Does the caller's part: a main window, the command window and an action list that prints each
-// command, the engine stand-in set up as a running engine would be, then each job in turn.
+// command, the engine stand-in set up as a running engine would be, then each call in turn.
 using System;
 using System.Net;
 using System.Windows.Forms;
@@ -38,9 +38,9 @@ class Program : IActionListInfo, ISyncController
         var main = new Form();
         main.Show();
         Engine.SetActionListInfo(program);
-        Console.WriteLine("1  started: {0}, IsStarted: {1}", Engine.Initialization(main.Handle, program), Engine.IsStarted());
+        Console.WriteLine("started: {0}, IsStarted: {1}", Engine.Initialization(main.Handle, program), Engine.IsStarted());
         var commandWindow = new CProgDvbCommandWindow(Environment.CommandLine);
-        Console.WriteLine("12 own arguments:");
+        Console.WriteLine("own arguments:");
         CProgDvbCommandWindow.ParseCommandLine(string.Join(" ", args));
 
         // what a running engine has: a playing channel with sub-channels, a CAM module, a plugin menu
@@ -53,40 +53,40 @@ class Program : IActionListInfo, ISyncController
         Module1.AppendMenuW(Module1.m_hPluginsMenu, 0, 501, "Plugin settings");
         Module1.AppendMenuW(Module1.m_hPluginsMenu, 0x8, 502, "Plugin enabled");
 
-        Console.WriteLine("1  ChangingApplicationState: " + Engine.ChangingApplicationState((EApplicationState2)1));
+        Console.WriteLine("ChangingApplicationState: " + Engine.ChangingApplicationState((EApplicationState2)1));
         AV.SetVolume2(75, true);
-        Console.WriteLine("2  volume {0}, mute {1}", Module1.m_Volume, Module1.m_bMute);
+        Console.WriteLine("volume {0}, mute {1}", Module1.m_Volume, Module1.m_bMute);
         AV.SetSyncRecordMode(true);
-        Console.WriteLine("3  sync record: " + Module1.m_bSyncRecord);
-        Console.WriteLine("4  EVR caps: " + AV.GetRenderSupportedCaps(AV.ERenderType.VRT_EVR));
+        Console.WriteLine("sync record: " + Module1.m_bSyncRecord);
+        Console.WriteLine("EVR caps: " + AV.GetRenderSupportedCaps(AV.ERenderType.VRT_EVR));
         var filter = new AV.CDsFilterInfo { m_Name = "Audio Renderer", m_ID = new CDsFilterID() };
-        Console.WriteLine("5  same filter: " + filter.Compare(new AV.CDsFilterInfo { m_Name = "AUDIO RENDERER", m_ID = new CDsFilterID { m_IDLo = 9 } }));
+        Console.WriteLine("same filter: " + filter.Compare(new AV.CDsFilterInfo { m_Name = "AUDIO RENDERER", m_ID = new CDsFilterID { m_IDLo = 9 } }));
         Channel ch = Engine.GetCurrentChannel();
-        Console.WriteLine("6  current channel: {0} (SID {1})", ch.m_Name, ch.m_SID);
+        Console.WriteLine("current channel: {0} (SID {1})", ch.m_Name, ch.m_SID);
         Module1.OpenTsFile(5000, "Recorded TV", 202);
         Playback.Pause();
-        Console.WriteLine("7  TS file: {0}, {1} at {2}, channel {3}", Playback.NavToEnd(), Module1.m_PlaybackState, Module1.m_Position, Playback.GetTsFileChannel().m_Name);
-        Console.WriteLine("8  CAM menu slot 0: {0}, slot 1: {1}", CI.OpenMenu(0), CI.OpenMenu(1));
+        Console.WriteLine("TS file: {0}, {1} at {2}, channel {3}", Playback.NavToEnd(), Module1.m_PlaybackState, Module1.m_Position, Playback.GetTsFileChannel().m_Name);
+        Console.WriteLine("CAM menu slot 0: {0}, slot 1: {1}", CI.OpenMenu(0), CI.OpenMenu(1));
         CI.CloseMenu(0);
-        Console.WriteLine("9  plugins menu:");
+        Console.WriteLine("plugins menu:");
         PrintTree(CPluginMenuItem.GetPluginsMenuTree().m_SubItems, "     ");
         CPluginMenuItem.MenuClick(502);
-        Console.WriteLine("9  click reached the engine: " + Module1.m_ModuleMessages[Module1.m_ModuleMessages.Count - 1]);
-        Console.WriteLine("9  popup shown: {0} at {1}", Engine.TrackPopupMenu(main.Handle, 10, 20), Module1.m_PopupPoint);
-        Console.WriteLine("10 engine windows: main {0}, other {1}, during the filter tree {2}", Engine.IsEngineWindowsShow(main.Handle),
+        Console.WriteLine("click reached the engine: " + Module1.m_ModuleMessages[Module1.m_ModuleMessages.Count - 1]);
+        Console.WriteLine("popup shown: {0} at {1}", Engine.TrackPopupMenu(main.Handle, 10, 20), Module1.m_PopupPoint);
+        Console.WriteLine("engine windows: main {0}, other {1}, during the filter tree {2}", Engine.IsEngineWindowsShow(main.Handle),
             Engine.IsEngineWindowsShow(new IntPtr(0x7654321)), ProgDvbEngine.Debug.ShowFilerManagerTree(new CGraph(Module1.m_GraphID), main.Handle) && Module1.m_bEngineWindowsShow);
-        Console.WriteLine("11 WM_USER answer: " + Engine.SendWmUser(new IntPtr(1), new IntPtr(2)));
-        Console.WriteLine("13 another copy:");
+        Console.WriteLine("WM_USER answer: " + Engine.SendWmUser(new IntPtr(1), new IntPtr(2)));
+        Console.WriteLine("another copy:");
         new CProgDvbCommandWindow("other.exe /channel:Example TV/fullscreen").Dispose();
-        Console.WriteLine("14 sub-channels:");
+        Console.WriteLine("sub-channels:");
         Engine.OnUpdateSubChannelsUrls = (g, c) => PrintTree(c.m_SubChannels, "     ");
         AV.UpdateChannelStreamList();
-        Console.WriteLine("15 version: {0} {1}", Engine.VersionAsString(123, 100), Engine.VersionAsString(1234, 10));
-        Console.WriteLine("16 interface ID of 10.0.0.1: " + NetFunctions.GetIDFromNetInterfaceIP(IPAddress.Parse("10.0.0.1")));
-        Console.WriteLine("17 clip: " + new ChannelTextInfo { m_ContectDuration = TimeSpan.FromMinutes(3) }.IsClip());
+        Console.WriteLine("version: {0} {1}", Engine.VersionAsString(123, 100), Engine.VersionAsString(1234, 10));
+        Console.WriteLine("interface ID of 10.0.0.1: " + NetFunctions.GetIDFromNetInterfaceIP(IPAddress.Parse("10.0.0.1")));
+        Console.WriteLine("clip: " + new ChannelTextInfo { m_ContectDuration = TimeSpan.FromMinutes(3) }.IsClip());
 
         commandWindow.Dispose();
         Engine.Stop();
-        Console.WriteLine("1  after Stop IsStarted: {0}, Finalization: {1}", Engine.IsStarted(), Engine.Finalization());
+        Console.WriteLine("after Stop IsStarted: {0}, Finalization: {1}", Engine.IsStarted(), Engine.Finalization());
     }
 }

@@ -99,7 +99,7 @@ public class EngineTests
     public void WmUserReachesTheEngineAndItsAnswerComesBack()
     {
         IntPtr answer = Engine.SendWmUser(new IntPtr(5), new IntPtr(-7));
-        Assert.Equal((0x400u, 5ul, -7L), Module1.m_ModuleMessages.Last());
+        Assert.Equal(((uint)EDLLMsgs.WM_USER, 5ul, -7L), Module1.m_ModuleMessages.Last());
         Assert.Equal(Module1.m_ModuleMessages.Count, answer.ToInt32());
     }
 

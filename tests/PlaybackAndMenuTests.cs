@@ -84,7 +84,7 @@ public class PlaybackAndMenuTests
                 Assert.False(Engine.TrackPopupMenu(main.Handle, 3, 4));
 
                 CPluginMenuItem.MenuClick(11);
-                Assert.Equal((0x111u, 11ul, 0L), Module1.m_ModuleMessages[Module1.m_ModuleMessages.Count - 1]);
+                Assert.Equal(((uint)EDLLMsgs.WM_COMMAND, 11ul, 0L), Module1.m_ModuleMessages[Module1.m_ModuleMessages.Count - 1]);
                 Assert.True(Module1.m_bEngineWindowsShow);
 
                 Module1.m_hPluginsMenu = Module1.CreatePopupMenu();
